@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.ComponentModel.Design.Serialization;
 using System.Drawing.Drawing2D;
 using System.CodeDom;
 using System.Windows.Forms;
@@ -164,13 +165,12 @@ namespace GALDALOR.Instruments.LED
 				{
 					if(_mode == LEDMode.Binary)
 					{
-						// Binary mode caps the value at the top lamp's bit alone, so with 4 lamps
-						// the limit is 1 << 3 = 8, not 15. With no lamps the shift count is -1,
-						// which C# masks to 31.
-						int max = 1 << (_LEDs.Count - 1);
+						// Binary mode caps the value at all lamps lit, (1 << n) - 1, so with 4 lamps
+						// the limit is 15. A long keeps 32 lamps from overflowing.
+						long max = (1L << _LEDs.Count) - 1;
 
 						if(_value > max)
-							_value = max;
+							_value = (int)max;
 					}
 					else
 					{

@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using GALDALOR.Instruments.Common;
+using BaseCollection = GALDALOR.Instruments.Common.BaseCollection;
 
 
 namespace GALDALOR.Instruments.LED
@@ -524,5 +525,57 @@ namespace GALDALOR.Instruments.LED
 		/// All the segment styles scale with the size of the control.
 		/// </summary>
 		NoReSize
+	};
+
+	/// <summary>
+	/// This enumeration defines how a <see cref="LED"/> control shows its Value; the second names are aliases of the first.
+	/// </summary>
+	public enum LEDMode
+	{
+		/// <summary>
+		/// The first Value segments are lit, as a bar.
+		/// </summary>
+		Raw,
+
+		/// <summary>
+		/// Each segment shows one bit of Value.
+		/// </summary>
+		Binary,
+
+		/// <summary>
+		/// Alias of Raw.
+		/// </summary>
+		Bar = Raw,
+
+		/// <summary>
+		/// Alias of Binary.
+		/// </summary>
+		Segment = Binary
+	};
+
+	/// <summary>
+	/// This enumeration defines the outlines of an <see cref="LEDStyle"/>.
+	/// </summary>
+	public enum LEDShapeStyle
+	{
+		/// <summary>
+		/// A rectangle filling the segment.
+		/// </summary>
+		Rectangle,
+
+		/// <summary>
+		/// An ellipse filling the segment.
+		/// </summary>
+		Circle,
+
+		/// <summary>
+		/// A diamond touching the middle of each side.
+		/// </summary>
+		Diamond,
+
+		/// <summary>
+		/// The outline given to SetCustomShape.
+		/// </summary>
+		Custom
 	};
 }

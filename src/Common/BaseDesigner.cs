@@ -1,0 +1,11 @@
+using System.Windows.Forms.Design;
+
+namespace GALDALOR.Instruments.Common
+{
+	/// <summary>
+	/// The forms designer of the instrument controls.
+	/// </summary>
+	public class BaseDesigner : ControlDesigner
+	{
+	}
+}
