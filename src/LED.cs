@@ -429,12 +429,9 @@ namespace GALDALOR.Instruments.LED
 						}
 						else
 						{
-							// In Binary mode End ORs in the lamp count itself, not a mask of all
-							// lamps. With 4 lamps this sets bit value 4.
-							if((_value & _LEDs.Count) != _LEDs.Count)
-							{
-								this.Value = _value | _LEDs.Count;
-							}
+							// In Binary mode End lights every lamp: the setter caps the value at all
+							// bits, 15 with 4 lamps.
+							this.Value = int.MaxValue;
 						}
 						break;
 					case(Keys.Left):
@@ -490,7 +487,7 @@ namespace GALDALOR.Instruments.LED
 
 			if(_currentOrientation == DisplayOrientation.Vertical)
 			{
-				pos = 1.0f - (float)y/(float)_background.InnerRect.Height;
+				pos = (float)y/(float)_background.InnerRect.Height;
 				val = _LEDs.ShapeHeight;
 			}
 			else
