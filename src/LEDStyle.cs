@@ -117,7 +117,7 @@ namespace GALDALOR.Instruments.LED
 			clr = System.Drawing.Color.Maroon;
 			info.GetValue("OffColor", ref clr, System.Drawing.Color.Maroon);
 			_shape.BackColor = clr;
-			_styleLEDShape = (LEDShapeStyle)info.GetValue("ShapeStyle", _styleLEDShape, LEDShapeStyle.Circle);
+			ShapeStyle = (LEDShapeStyle)info.GetValue("ShapeStyle", _styleLEDShape, LEDShapeStyle.Circle);
 			base.ReadXML(info);
 		}
 
