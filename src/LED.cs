@@ -154,6 +154,7 @@ namespace GALDALOR.Instruments.LED
 			get {return _value;}
 			set 
 			{
+				int old = _value;
 				_value = value;
 
 				// Negatives always become 0. The upper clamp is skipped while initializing,
@@ -179,9 +180,9 @@ namespace GALDALOR.Instruments.LED
 					}
 				}
 
-				// Change fires on every assignment, even when the value is unchanged. Callers
-				// below that also fire Change after a real change raise it twice.
-				this.FireChange(new EventArgs());
+				// Change fires only when the value really changes.
+				if(old != _value)
+					this.FireChange(new EventArgs());
 				this.DynamicUpdate();
 			}
 		}
@@ -387,8 +388,6 @@ namespace GALDALOR.Instruments.LED
 		{
 			if(_mouseControl)
 			{
-				int val = _value;
-
 				// Only the sign of the wheel delta counts. Each notch moves the value by one small
 				// step in either direction.
 				float turns = (float)e.Delta / 360.0f;
@@ -401,9 +400,6 @@ namespace GALDALOR.Instruments.LED
 				{
  					this.Value -= _smallStep;
 				}
-
-				if(val != _value)
-					this.FireChange(new EventArgs());
 			}
 
 			base.OnMouseWheel (e);
@@ -415,8 +411,6 @@ namespace GALDALOR.Instruments.LED
 
 			if(_keyboardControl)
 			{
-				int val = _value;
-
 				switch(e.KeyCode)
 				{
 					case(Keys.Home):
@@ -454,8 +448,6 @@ namespace GALDALOR.Instruments.LED
 						break;
 
 				}
-				if(val != _value)
-					this.FireChange(new EventArgs());
 			}
 		}
 
@@ -553,8 +545,8 @@ namespace GALDALOR.Instruments.LED
 			else
 			{
 				// The mouse result is one-based, so lamp 1 toggles bit 0. A press before the start
-				// gives mouse 0, which makes a shift count of -1 (masked to 31).
-				int cmp = 1 << (mouse - 1);
+				// gives mouse 0, which names no lamp and toggles nothing.
+				int cmp = mouse > 0 ? 1 << (mouse - 1) : 0;
 
 				if((_value & cmp) == cmp)
 					_value ^= cmp;
@@ -577,7 +569,6 @@ namespace GALDALOR.Instruments.LED
 				if(e.Button == MouseButtons.Left)
 				{
 					this.OnLButtonDown(e.X, e.Y);
-					base.OnMouseDown (e);
 					// Capture keeps mouse-move events coming after the pointer leaves the control,
 					// so a drag can run to either end.
 					this.Capture = true;
@@ -658,7 +649,7 @@ namespace GALDALOR.Instruments.LED
 		{
 			// Enabled, Text, Font and the other listed properties are removed from the designer
 			// grid because the control does not use them.
-			base.PostFilterAttributes(Properties);
+			base.PostFilterProperties(Properties);
 
 			string[] array = new string[] {"Enabled", "BackgroundImage", "Text", 
 											  "ForeColor", "RightToLeft", "Font"};

@@ -344,17 +344,18 @@ namespace GALDALOR.Instruments.LED
 					else
 						iw = ((LEDStyle)context.Instance)._shape.Image;
 					// The selection starts at 1 and advances past each non-matching image; a name
-					// not in the collection leaves it one past the last item.
+					// not in the collection selects "[none]".
 					if (iw.Index == "[none]") edit.SelectedIndex = 0;
 					else
 					{
 						string s = iw.Index;
-						edit.SelectedIndex = 1;
+						int index = 1;
 						foreach(ImageObject obj in ic)
 						{
 							if (obj.Name == s) break;
-							edit.SelectedIndex ++;
+							index ++;
 						}
+						edit.SelectedIndex = index < edit.Items.Count ? index : 0;
 					}
 					edSvc.DropDownControl(edit);
 					// Position 0 or no selection both map back to "[none]" rather than an empty

@@ -304,6 +304,7 @@ namespace GALDALOR.Instruments.LED
 				g.TranslateTransform(oax, oay, MatrixOrder.Prepend);
 			}
 			g.Transform = m;
+			m.Dispose();
 		}
 		
 		#endregion
@@ -343,7 +344,7 @@ namespace GALDALOR.Instruments.LED
 		}
 
 		/// <summary>
-		/// Resets the name to "LED"; callers that need a unique name must set it after this call.
+		/// Names the segment "LED" if it has no name yet; Add gives it a unique name before this call.
 		/// </summary>
 		internal void Initialize(IBaseControl basecontrol, BaseCollection collection)
 		{
@@ -478,18 +479,19 @@ namespace GALDALOR.Instruments.LED
 					foreach(LEDStyle led in ledStyles)
 						edit.Items.Add(((IBaseObject)led).GetName());
 					string s = seg.StyleID;
-					// Starts at the first style and advances per mismatch; if the current StyleID
-					// is not found the index runs one past the last item.
-					edit.SelectedIndex = 0;
+					// Starts at the first style and advances per mismatch; a StyleID that is not
+					// found selects nothing.
+					int index = 0;
 					foreach(LEDStyle led in ledStyles)
 					{
 						if ((led).GetName() == s) break;
-						edit.SelectedIndex ++;
+						index ++;
 					}
+					edit.SelectedIndex = index < edit.Items.Count ? index : -1;
 					edSvc.DropDownControl(edit);
-					// Unlike the image editor there is no "[none]" entry, so the result is always
-					// a style name from the list.
-					value = edit.Items[edit.SelectedIndex];
+					// Unlike the image editor there is no "[none]" entry; with nothing selected the
+					// StyleID stays as it was.
+					if (edit.SelectedIndex >= 0) value = edit.Items[edit.SelectedIndex];
 				}
 			}
 			return value;

@@ -74,7 +74,7 @@ public class DisplayTests
 		led.Value = 99;
 		((ISupportInitialize)led).EndInit();
 		Assert.Equal(99, led.Value);
-		Assert.Equal(4, changes);
+		Assert.Equal(3, changes);
 	}
 
 	[Fact]

@@ -60,6 +60,10 @@ public class EditorTests
 		LED led = MakeWithStyles();
 		new EditorHost(led.LEDs[1], "StyleID", Pick(new[] {"Style1", "Green"}, "Style1", "Green")).Edit(new ShapDropDownStyle());
 		Assert.Equal("Green", led.LEDs[1].StyleID);
+
+		led.LEDs[1].StyleID = "Gone";
+		new EditorHost(led.LEDs[1], "StyleID", Pick(new[] {"Style1", "Green"}, null, null)).Edit(new ShapDropDownStyle());
+		Assert.Equal("Gone", led.LEDs[1].StyleID);
 	}
 
 	[Fact]
@@ -72,6 +76,9 @@ public class EditorTests
 		Assert.Equal("off", green.OffImage);
 		new EditorHost(green, "OnImage", Pick(new[] {"[none]", "on", "off"}, "on", "[none]")).Edit(new IconDropDownStyle());
 		Assert.Equal("[none]", green.OnImage);
+		green.OnImage = "gone";
+		new EditorHost(green, "OnImage", Pick(new[] {"[none]", "on", "off"}, "[none]", "on")).Edit(new IconDropDownStyle());
+		Assert.Equal("on", green.OnImage);
 
 		Bitmap bmp = new Bitmap(20, 20);
 		using(Graphics g = Graphics.FromImage(bmp))

@@ -8,6 +8,9 @@ using GALDALOR.Instruments.Common;
 using GALDALOR.Instruments.LED;
 using Xunit;
 
+// Mono's WinForms serves one UI thread at a time, so the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Makes, paints and reads LEDs.
 /// </summary>

@@ -103,7 +103,7 @@ public class InputTests
 		Assert.Equal(5, led.Value);
 		led.Press(90, 10);
 		Assert.Equal(1, led.Value);
-		Assert.True(led.Changes >= 6);
+		Assert.Equal(5, led.Changes);
 
 		led.Mode = LEDMode.Binary;
 		led.Direction = GALDALOR.Instruments.Common.DisplayDirection.Normal;
@@ -114,6 +114,12 @@ public class InputTests
 		Assert.Equal(2, led.Value);
 		led.Release(70, 10);
 		led.Press(30, 10);
+		Assert.Equal(0, led.Value);
+
+		led.BorderType = GALDALOR.Instruments.Common.BevelTypeEnum.Solid;
+		led.Direction = GALDALOR.Instruments.Common.DisplayDirection.Reverse;
+		Draw.Paint(led);
+		led.Press(99, 10);
 		Assert.Equal(0, led.Value);
 	}
 
