@@ -138,10 +138,10 @@ namespace GALDALOR.Instruments.LED
 		{get {return _list.Count;}
 			set
 			{
-				// Counts below 1 are ignored; the upper limit is 32 in Segment mode, where each
-				// LED is one bit of Value, and 100 in Bar mode.
+				// Counts below 1 are ignored; the upper limit is 32 in Binary mode, where each
+				// LED is one bit of Value, and 100 in Raw mode.
 				if(value < 1) return;
-				if(((LED) _control).Mode == LEDMode.Segment)
+				if(((LED) _control).Mode == LEDMode.Binary)
 				{
 					if (value > 32) value = 32;
 				}
@@ -263,7 +263,7 @@ namespace GALDALOR.Instruments.LED
 			}
 			int segmentIndex = 0;
 			long mask = 1;
-			if ((ledControl.Direction == DisplayDirection.RightToLeft))
+			if ((ledControl.Direction == DisplayDirection.Reverse))
 				mask = (long) Math.Pow(2,_list.Count - 1);
 			int lastSegment = 0;
 			long d;
@@ -276,24 +276,24 @@ namespace GALDALOR.Instruments.LED
 					oWidth += spacing;
 				else if (lastSegment == Count)
 					oHeight += spacing;
-				if (ledControl.Mode == LEDMode.Bar)
+				if (ledControl.Mode == LEDMode.Raw)
 				{
-					// In Bar mode the first d segments counted from the starting edge light up;
+					// In Raw mode the first d segments counted from the starting edge light up;
 					// Value 3 lights the three LEDs nearest that edge.
-					if ((ledControl.Direction == DisplayDirection.RightToLeft))
+					if ((ledControl.Direction == DisplayDirection.Reverse))
 						d = _list.Count - (segmentIndex + 1);
 					else
 						d = segmentIndex;
 					if(d < ledControl.Value) seg.OnPaintLED(g, true, oWidth, oHeight);
 					else seg.OnPaintLED(g, false, oWidth, oHeight);
 				}
-				else if (ledControl.Mode == LEDMode.Segment)
+				else if (ledControl.Mode == LEDMode.Binary)
 				{
-					// In Segment mode each LED shows one bit of Value; bit 0 is the first LED
-					// left-to-right or the last LED right-to-left.
+					// In Binary mode each LED shows one bit of Value; bit 0 is the first LED
+					// in Normal direction or the last LED in Reverse.
 					if((ledControl.Value & mask) == mask) seg.OnPaintLED(g, true, oWidth,  oHeight);
 					else seg.OnPaintLED(g, false, oWidth, oHeight);
-					if (ledControl.Direction == DisplayDirection.LeftToRight)
+					if (ledControl.Direction == DisplayDirection.Normal)
 						mask <<= 1;
 					else
 						mask >>= 1;
@@ -530,7 +530,7 @@ namespace GALDALOR.Instruments.LED
 	};
 
 	/// <summary>
-	/// This enumeration defines how a <see cref="LED"/> control shows its Value; the second names are aliases of the first.
+	/// This enumeration defines how a <see cref="LED"/> control shows its Value.
 	/// </summary>
 	public enum LEDMode
 	{
@@ -542,17 +542,7 @@ namespace GALDALOR.Instruments.LED
 		/// <summary>
 		/// Each segment shows one bit of Value.
 		/// </summary>
-		Binary,
-
-		/// <summary>
-		/// Alias of Raw.
-		/// </summary>
-		Bar = Raw,
-
-		/// <summary>
-		/// Alias of Binary.
-		/// </summary>
-		Segment = Binary
+		Binary
 	};
 
 	/// <summary>
