@@ -162,7 +162,7 @@ namespace GALDALOR.Instruments.LED
 				// survives until the lamps exist.
 				if(_value < 0)
 					_value = 0;	// for positive only numbers
-				else if(!((IBaseControl)this).IsInitializing())
+				else if(!this.IsInitializing())
 				{
 					if(_mode == LEDMode.Binary)
 					{
@@ -250,15 +250,14 @@ namespace GALDALOR.Instruments.LED
 			{
 				int width = this.Size.Width;
 				int height = this.Size.Height;
-				int val = _LEDs.StepValue;
 
 				if(_currentOrientation == DisplayOrientation.Horizontal)
 				{
-					width += val;
+					width += _LEDs.StepValue;
 				}
 				else
 				{
-					height += val;
+					height += _LEDs.StepValue;
 				}
 
 				this.Size = new Size(width, height);
@@ -390,9 +389,7 @@ namespace GALDALOR.Instruments.LED
 			{
 				// Only the sign of the wheel delta counts. Each notch moves the value by one small
 				// step in either direction.
-				float turns = (float)e.Delta / 360.0f;
-
-				if(turns > 0)
+				if(e.Delta > 0)
 				{
 					this.Value += _smallStep;
 				}
@@ -479,12 +476,12 @@ namespace GALDALOR.Instruments.LED
 
 			if(_currentOrientation == DisplayOrientation.Vertical)
 			{
-				pos = (float)y/(float)_background.InnerRect.Height;
+				pos = y/_background.InnerRect.Height;
 				val = _LEDs.ShapeHeight;
 			}
 			else
 			{
-				pos = (float)x/(float)_background.InnerRect.Width;
+				pos = x/_background.InnerRect.Width;
 				val = _LEDs.ShapeWidth;
 			}
 			
@@ -692,7 +689,7 @@ namespace GALDALOR.Instruments.LED
 
 				if(targetObject != null)
 				{
-					LED led = ((LED)value);
+					LED led = (LED)value;
 
 					// Each style becomes a Styles.Create call with name, images, colors and shape,
 					// in that order. Statements are appended after the property assignments, so
@@ -703,7 +700,7 @@ namespace GALDALOR.Instruments.LED
 
 						CodePropertyReferenceExpression propRef = new CodePropertyReferenceExpression(targetObject, "Styles");
 						CodeMethodInvokeExpression invoke = new CodeMethodInvokeExpression(propRef, "Create");
-						invoke.Parameters.Add(base.SerializeToExpression(manager, ((IBaseObject)style).GetName()));
+						invoke.Parameters.Add(base.SerializeToExpression(manager, style.GetName()));
 						invoke.Parameters.Add(base.SerializeToExpression(manager, style.OnImage));
 						invoke.Parameters.Add(base.SerializeToExpression(manager, style.OffImage));	
 						invoke.Parameters.Add(base.SerializeToExpression(manager, style.OnColor));	

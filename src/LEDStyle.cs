@@ -281,8 +281,8 @@ namespace GALDALOR.Instruments.LED
 
 			// Only one of the two shapes is painted per call: the on shape when active, otherwise
 			// the off shape.
-			if (active) ((IBaseObject)_activeshape).OnPaint(g);
-			else ((IBaseObject)_shape).OnPaint(g);
+			if (active) _activeshape.OnPaint(g);
+			else _shape.OnPaint(g);
 		}
 
 		#endregion
@@ -404,7 +404,7 @@ namespace GALDALOR.Instruments.LED
 			// "[none]" and a missing instance paint nothing, leaving the preview box blank.
 			if(e.Context.Instance == null || (string) e.Value == "[none]") return;
 			ic = ((IUsesImages) ((LEDStyle) e.Context.Instance).GetBaseControl()).Images;
-			Image img = (Image) ic[(string) e.Value];
+			Image img = ic[(string) e.Value];
 			Rectangle r = e.Bounds;
 			// The frame is drawn one pixel inside the bounds, but the image is drawn over the full
 			// bounds.

@@ -48,8 +48,7 @@ namespace GALDALOR.Instruments.LED
 			// unchanged.
 			try
 			{
-				Segment bx = (Segment) this[idx];
-				bx.StyleID = styleID;
+				this[idx].StyleID = styleID;
 			} 
 			catch {}
 		}
@@ -102,7 +101,7 @@ namespace GALDALOR.Instruments.LED
 			int c = _list.Add(ncx);
 			// A new segment copies the style of the one before it, so added LEDs continue the look
 			// of the last one; the first keeps "Style1".
-			if (c > 0) ((Segment)_list[c]).Initialize((Segment)_list[c - 1]);
+			if (c > 0) ncx.Initialize((Segment)_list[c - 1]);
 			if (_dialog != null)
 				_dialog.RefreshPropGrid();
 			StaticUpdate();
@@ -224,9 +223,9 @@ namespace GALDALOR.Instruments.LED
 			Matrix m = g.Transform;
 			// Undoes the outer-rectangle scaling so the LEDs are laid out in inner-rectangle
 			// units; the saved transform is restored at the end.
-			g.ScaleTransform((float) (1/ back.OuterRect.Width),(float) (1/ back.OuterRect.Height),MatrixOrder.Prepend);
+			g.ScaleTransform(1/ back.OuterRect.Width,1/ back.OuterRect.Height,MatrixOrder.Prepend);
 			if (back.InnerRect.X > 0 || back.InnerRect.Y > 0) 
-				g.TranslateTransform((float) back.InnerRect.X,(float) back.InnerRect.Y,MatrixOrder.Prepend);
+				g.TranslateTransform(back.InnerRect.X,back.InnerRect.Y,MatrixOrder.Prepend);
 
 			float oax = 0, oay = 0;
 			float cnt = Count;
@@ -238,32 +237,32 @@ namespace GALDALOR.Instruments.LED
 			{
 				// Each cell gets an equal share of the inner width minus one spacing; e.g. width
 				// 100, 4 LEDs, spacing 2 gives 23-wide cells stepped 25 apart.
-				oWidth = (float) (back.InnerRect.Width / cnt) - spacing;
-				oHeight = (float) back.InnerRect.Height;
+				oWidth = back.InnerRect.Width / cnt - spacing;
+				oHeight = back.InnerRect.Height;
 				oax = oWidth + ledControl.Spacing;
 				oay = 0;
 
 				// Step between cells rounded to the nearest whole unit; with the numbers above
 				// this is 25.
 				_stepValue = (int) (oWidth + spacing + 0.5f);
-				oWidthS = (oWidth + spacing) / (float)back.InnerRect.Width;
-				oHeightS = (float)oHeight / (float)back.InnerRect.Height;
+				oWidthS = (oWidth + spacing) / back.InnerRect.Width;
+				oHeightS = oHeight / back.InnerRect.Height;
 			}
 			else
 			{
-				oWidth = (float) back.InnerRect.Width;
-				oHeight = (float) (back.InnerRect.Height / cnt) - spacing;
+				oWidth = back.InnerRect.Width;
+				oHeight = back.InnerRect.Height / cnt - spacing;
 
 				oax = 0;
 				oay = oHeight + ledControl.Spacing;
 
 				_stepValue = (int) (oHeight + spacing + 0.5f);
-				oWidthS = (float)oWidth/ back.InnerRect.Width;
+				oWidthS = oWidth/ back.InnerRect.Width;
 				oHeightS = (oHeight + spacing) / back.InnerRect.Height;
 			}
 			int segmentIndex = 0;
 			long mask = 1;
-			if ((ledControl.Direction == DisplayDirection.Reverse))
+			if (ledControl.Direction == DisplayDirection.Reverse)
 				mask = (long) Math.Pow(2,_list.Count - 1);
 			int lastSegment = 0;
 			long d;
@@ -280,7 +279,7 @@ namespace GALDALOR.Instruments.LED
 				{
 					// In Raw mode the first d segments counted from the starting edge light up;
 					// Value 3 lights the three LEDs nearest that edge.
-					if ((ledControl.Direction == DisplayDirection.Reverse))
+					if (ledControl.Direction == DisplayDirection.Reverse)
 						d = _list.Count - (segmentIndex + 1);
 					else
 						d = segmentIndex;
@@ -477,14 +476,14 @@ namespace GALDALOR.Instruments.LED
 					Segment seg = (Segment) context.Instance;
 					LEDStyleCollection ledStyles = ((LED) (seg.GetBaseControl())).Styles;
 					foreach(LEDStyle led in ledStyles)
-						edit.Items.Add(((IBaseObject)led).GetName());
+						edit.Items.Add(led.GetName());
 					string s = seg.StyleID;
 					// Starts at the first style and advances per mismatch; a StyleID that is not
 					// found selects nothing.
 					int index = 0;
 					foreach(LEDStyle led in ledStyles)
 					{
-						if ((led).GetName() == s) break;
+						if (led.GetName() == s) break;
 						index ++;
 					}
 					edit.SelectedIndex = index < edit.Items.Count ? index : -1;
