@@ -472,17 +472,17 @@ namespace GALDALOR.Instruments.LED
 		private int MouseOverLED(int x, int y)
 		{
 			float pos = 0;
-			float val = 0;
+			float shapeSize = 0;
 
 			if(_currentOrientation == DisplayOrientation.Vertical)
 			{
 				pos = y/_background.InnerRect.Height;
-				val = _LEDs.ShapeHeight;
+				shapeSize = _LEDs.ShapeHeight;
 			}
 			else
 			{
 				pos = x/_background.InnerRect.Width;
-				val = _LEDs.ShapeWidth;
+				shapeSize = _LEDs.ShapeWidth;
 			}
 			
 			int led;
@@ -514,7 +514,7 @@ namespace GALDALOR.Instruments.LED
 				// A fraction of the inner length is divided by the shape size to give a one-based
 				// lamp. With pos 0.45 and a shape size of 0.2, (int)(0.45 / 0.2) + 1 = 3.
 				// Positions past either end map to 0 or to Count.
-				led = (int)(pos/val) + 1;
+				led = (int)(pos/shapeSize) + 1;
 
 				if(_direction == DisplayDirection.Reverse)
 				{
@@ -526,32 +526,32 @@ namespace GALDALOR.Instruments.LED
 			return led;
 		}
 
-		private void OnLButtonDown(int _mouseX, int _mouseY)
+		private void OnLButtonDown(int mouseX, int mouseY)
 		{
-			int mouse = MouseOverLED(_mouseX, _mouseY);
+			int led = MouseOverLED(mouseX, mouseY);
 
-			int val = _value;
+			int old = _value;
 
 			if(_mode == LEDMode.Raw)
 			{
 				// The value is written straight to the field here, skipping the clamp and the
 				// Change raised in the setter. That is why this method repaints and fires Change
 				// itself.
-				_value = mouse;
+				_value = led;
 			}
 			else
 			{
-				// The mouse result is one-based, so lamp 1 toggles bit 0. A press before the start
-				// gives mouse 0, which names no lamp and toggles nothing.
-				int cmp = mouse > 0 ? 1 << (mouse - 1) : 0;
+				// The lamp number is one-based, so lamp 1 toggles bit 0. A press before the start
+				// gives 0, which names no lamp and toggles nothing.
+				int bit = led > 0 ? 1 << (led - 1) : 0;
 
-				if((_value & cmp) == cmp)
-					_value ^= cmp;
-				else if((_value & cmp) != cmp)
-					_value |= cmp;
+				if((_value & bit) == bit)
+					_value ^= bit;
+				else if((_value & bit) != bit)
+					_value |= bit;
 			}
 
-			if(val != _value)
+			if(old != _value)
 			{
 				this.DynamicUpdate();
 				this.FireChange(new EventArgs());
@@ -598,19 +598,19 @@ namespace GALDALOR.Instruments.LED
 			base.OnMouseMove(e);
 		}
 
-		private void OnMouseMoveLButton(int _mouseX, int _mouseY)
+		private void OnMouseMoveLButton(int mouseX, int mouseY)
 		{
 			if(_mode == LEDMode.Raw)
 			{
-				int mouse = MouseOverLED(_mouseX, _mouseY);
+				int led = MouseOverLED(mouseX, mouseY);
 
-				int val = _value;
+				int old = _value;
 
 				// Dragging applies only in Raw mode. Binary toggling happens once per press, so
 				// moving the mouse cannot flip bits repeatedly.
-				_value = mouse;
+				_value = led;
 
-				if(val != _value)
+				if(old != _value)
 				{
 					this.DynamicUpdate();
 					this.FireChange(new EventArgs());
@@ -714,14 +714,14 @@ namespace GALDALOR.Instruments.LED
 					{
 						for(int i = 0; i < led.LEDs.Count; i++)
 						{
-							Segment led1 = led.LEDs[i];
+							Segment segment = led.LEDs[i];
 
 							CodePropertyReferenceExpression propRef = new CodePropertyReferenceExpression(targetObject, "LEDs");
 							CodeMethodInvokeExpression invoke = new CodeMethodInvokeExpression(propRef, "UpdateItem");
 							// Only each lamp's style id is written, addressed by index. UpdateItem
 							// therefore relies on the lamps already existing at those indexes.
 							invoke.Parameters.Add(base.SerializeToExpression(manager, i));	
-							invoke.Parameters.Add(base.SerializeToExpression(manager, led1.StyleID));	
+							invoke.Parameters.Add(base.SerializeToExpression(manager, segment.StyleID));	
 							statements.Add(invoke);
 						}
 					}

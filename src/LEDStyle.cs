@@ -335,22 +335,22 @@ namespace GALDALOR.Instruments.LED
 					edit.Items.Add("[none]");
 					// Entry 0 is always "[none]", so image N of the control's collection appears
 					// at list position N + 1.
-					ic = ((IUsesImages) ((IBaseObject) context.Instance).GetBaseControl()).Images;
-					foreach(IBaseObject obj in ic)
+					_images = ((IUsesImages) ((IBaseObject) context.Instance).GetBaseControl()).Images;
+					foreach(IBaseObject obj in _images)
 						edit.Items.Add(((ImageObject)obj).Name);
-					ImageWrapper iw = null;
+					ImageWrapper wrapper = null;
 					if (context.PropertyDescriptor.Name == "OnImage")
-						iw = ((LEDStyle)context.Instance)._activeshape.Image;
+						wrapper = ((LEDStyle)context.Instance)._activeshape.Image;
 					else
-						iw = ((LEDStyle)context.Instance)._shape.Image;
+						wrapper = ((LEDStyle)context.Instance)._shape.Image;
 					// The selection starts at 1 and advances past each non-matching image; a name
 					// not in the collection selects "[none]".
-					if (iw.Index == "[none]") edit.SelectedIndex = 0;
+					if (wrapper.Index == "[none]") edit.SelectedIndex = 0;
 					else
 					{
-						string s = iw.Index;
+						string s = wrapper.Index;
 						int index = 1;
-						foreach(ImageObject obj in ic)
+						foreach(ImageObject obj in _images)
 						{
 							if (obj.Name == s) break;
 							index ++;
@@ -403,8 +403,8 @@ namespace GALDALOR.Instruments.LED
 		{			
 			// "[none]" and a missing instance paint nothing, leaving the preview box blank.
 			if(e.Context.Instance == null || (string) e.Value == "[none]") return;
-			ic = ((IUsesImages) ((LEDStyle) e.Context.Instance).GetBaseControl()).Images;
-			Image img = ic[(string) e.Value];
+			_images = ((IUsesImages) ((LEDStyle) e.Context.Instance).GetBaseControl()).Images;
+			Image img = _images[(string) e.Value];
 			Rectangle r = e.Bounds;
 			// The frame is drawn one pixel inside the bounds, but the image is drawn over the full
 			// bounds.
@@ -414,7 +414,7 @@ namespace GALDALOR.Instruments.LED
 			if (img != null) e.Graphics.DrawImage(img, e.Bounds);
 		}
 		private System.Windows.Forms.Design.IWindowsFormsEditorService edSvc = null;
-		private ImageCollection ic = null;
+		private ImageCollection _images = null;
 	}
 
 	/// <summary>
@@ -463,14 +463,14 @@ namespace GALDALOR.Instruments.LED
 			// search starting at "Style1", giving "Style2" if free; "Style" with "Style" taken
 			// yields "Style1".
 			s = s.TrimEnd(numbers.ToCharArray());
-			string gfn;
+			string uniqueName;
 			int i = 1;
 			do
 			{
-				gfn = s + i.ToString();
+				uniqueName = s + i.ToString();
 				i++;
-			}while (NameFound(gfn));
-			return gfn;
+			}while (NameFound(uniqueName));
+			return uniqueName;
 		}
 
 		#endregion
@@ -491,32 +491,32 @@ namespace GALDALOR.Instruments.LED
 		{
 			// An existing style with the same name is updated in place instead of adding a
 			// duplicate.
-			LEDStyle ncx = null;
+			LEDStyle ledStyle = null;
 			bool existing = false;
-			foreach(LEDStyle led in _list)
+			foreach(LEDStyle item in _list)
 			{
-				if(led.GetName() == name) 
+				if(item.GetName() == name) 
 				{
-					ncx = led;
+					ledStyle = item;
 					existing = true;
 					break;
 				}
 			}
 			if(!existing) 
 			{
-				ncx = new LEDStyle(_control, this);
-				ncx.PutName(name);
+				ledStyle = new LEDStyle(_control, this);
+				ledStyle.PutName(name);
 			}
-			ncx.OnImage = imageIndexOn;
-			ncx.OffImage = imageIndexOff;
-			ncx.OnColor = onColor;
-			ncx.OffColor = offColor;
-			ncx.ShapeStyle = style;
+			ledStyle.OnImage = imageIndexOn;
+			ledStyle.OffImage = imageIndexOff;
+			ledStyle.OnColor = onColor;
+			ledStyle.OffColor = offColor;
+			ledStyle.ShapeStyle = style;
 			// New styles are added only after all properties are set, so the collection never
 			// holds a half-configured style.
-			if(!existing) _list.Add(ncx);
+			if(!existing) _list.Add(ledStyle);
 			StaticUpdate();
-			return ncx;
+			return ledStyle;
 		}
 
 		/// <summary>
@@ -527,11 +527,11 @@ namespace GALDALOR.Instruments.LED
 		[Description("Creates a new LEDStyle instance and adds it to the collection.")]
 		public LEDStyle Create()
 		{
-			LEDStyle ncx = new LEDStyle(_control, this);
-			ncx.PutName(GetUniqueName(ncx.GetName()));
-			_list.Add(ncx);
+			LEDStyle ledStyle = new LEDStyle(_control, this);
+			ledStyle.PutName(GetUniqueName(ledStyle.GetName()));
+			_list.Add(ledStyle);
 			StaticUpdate();
-			return ncx;
+			return ledStyle;
 		}
 
 		/// <summary>
@@ -555,11 +555,11 @@ namespace GALDALOR.Instruments.LED
 				// null, which Segment.OnPaintLED relies on to fall back to a plain fill.
 				if(Index is System.String)
 				{
-					foreach(LEDStyle ncx in _list)
+					foreach(LEDStyle ledStyle in _list)
 					{
-						if(ncx.GetName() == (string) Index) 
+						if(ledStyle.GetName() == (string) Index) 
 						{
-							return ncx;
+							return ledStyle;
 						}
 					}	
 					throw new ArgumentException("This is not a valid Name!");
@@ -572,11 +572,11 @@ namespace GALDALOR.Instruments.LED
 				}
 				else if(Index is LEDStyle)
 				{
-					foreach(LEDStyle ncx in _list)
+					foreach(LEDStyle ledStyle in _list)
 					{ 
-						if(ncx == Index) 
+						if(ledStyle == Index) 
 						{
-							return ncx;
+							return ledStyle;
 						}
 					}
 					throw new ArgumentException("This object is not contained in collection!");
@@ -596,12 +596,12 @@ namespace GALDALOR.Instruments.LED
 		{
 			if (o is LEDStyle)
 			{
-				LEDStyle ncx = (LEDStyle) o;
+				LEDStyle ledStyle = (LEDStyle) o;
 				// Renaming before Initialize keeps names unique; note Initialize itself resets
 				// Name to "Style1", so the renamed value depends on PutName and Name being
 				// distinct.
-				ncx.PutName(GetUniqueName(ncx.GetName()));
-				ncx.Initialize(_control, this);
+				ledStyle.PutName(GetUniqueName(ledStyle.GetName()));
+				ledStyle.Initialize(_control, this);
 			}
 			return base.Add(o);
 		}

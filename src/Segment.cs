@@ -77,14 +77,14 @@ namespace GALDALOR.Instruments.LED
 			const string numbers = "0123456789";
 			string s = requestedName;
 			s = s.TrimEnd(numbers.ToCharArray());
-			string gfn;
+			string uniqueName;
 			int i = 1;
 			do
 			{
-				gfn = s + i.ToString();
+				uniqueName = s + i.ToString();
 				i++;
-			}while (NameFound(gfn));
-			return gfn;
+			}while (NameFound(uniqueName));
+			return uniqueName;
 		}
 
 		#endregion
@@ -96,16 +96,16 @@ namespace GALDALOR.Instruments.LED
 		[Description("Creates a new Segment instance and adds it to the SegmentCollection.")]
 		public Segment Create()
 		{
-			Segment ncx = new Segment(_control, this);
-			ncx.PutName(GetUniqueName(ncx.GetName()));
-			int c = _list.Add(ncx);
+			Segment segment = new Segment(_control, this);
+			segment.PutName(GetUniqueName(segment.GetName()));
+			int c = _list.Add(segment);
 			// A new segment copies the style of the one before it, so added LEDs continue the look
 			// of the last one; the first keeps "Style1".
-			if (c > 0) ncx.Initialize((Segment)_list[c - 1]);
+			if (c > 0) segment.Initialize((Segment)_list[c - 1]);
 			if (_dialog != null)
 				_dialog.RefreshPropGrid();
 			StaticUpdate();
-			return ncx;
+			return segment;
 		}
 
 		/// <summary>
@@ -173,9 +173,9 @@ namespace GALDALOR.Instruments.LED
 		{
 			if (o is Segment)
 			{
-				Segment ncx = (Segment) o;
-				ncx.PutName(GetUniqueName(ncx.GetName()));
-				ncx.Initialize(_control, this);
+				Segment segment = (Segment) o;
+				segment.PutName(GetUniqueName(segment.GetName()));
+				segment.Initialize(_control, this);
 			}
 			return base.Add(o);
 		}
@@ -209,12 +209,12 @@ namespace GALDALOR.Instruments.LED
 
 		private int _stepValue = 0;
 
-		internal float ShapeHeight{get{return oHeightS;}}
-		internal float ShapeWidth{get{return oWidthS;}}
+		internal float ShapeHeight{get{return _shapeHeight;}}
+		internal float ShapeWidth{get{return _shapeWidth;}}
 		internal int StepValue{get {return _stepValue;}}
 
-		private float oWidthS = 0;
-		private float oHeightS=0;
+		private float _shapeWidth = 0;
+		private float _shapeHeight=0;
 
 		internal void OnPaintLEDs(Graphics g)
 		{
@@ -227,7 +227,7 @@ namespace GALDALOR.Instruments.LED
 			if (back.InnerRect.X > 0 || back.InnerRect.Y > 0) 
 				g.TranslateTransform(back.InnerRect.X,back.InnerRect.Y,MatrixOrder.Prepend);
 
-			float oax = 0, oay = 0;
+			float stepX = 0, stepY = 0;
 			float cnt = Count;
 			float spacing = ledControl.Spacing;
 
@@ -239,26 +239,26 @@ namespace GALDALOR.Instruments.LED
 				// 100, 4 LEDs, spacing 2 gives 23-wide cells stepped 25 apart.
 				oWidth = back.InnerRect.Width / cnt - spacing;
 				oHeight = back.InnerRect.Height;
-				oax = oWidth + ledControl.Spacing;
-				oay = 0;
+				stepX = oWidth + ledControl.Spacing;
+				stepY = 0;
 
 				// Step between cells rounded to the nearest whole unit; with the numbers above
 				// this is 25.
 				_stepValue = (int) (oWidth + spacing + 0.5f);
-				oWidthS = (oWidth + spacing) / back.InnerRect.Width;
-				oHeightS = oHeight / back.InnerRect.Height;
+				_shapeWidth = (oWidth + spacing) / back.InnerRect.Width;
+				_shapeHeight = oHeight / back.InnerRect.Height;
 			}
 			else
 			{
 				oWidth = back.InnerRect.Width;
 				oHeight = back.InnerRect.Height / cnt - spacing;
 
-				oax = 0;
-				oay = oHeight + ledControl.Spacing;
+				stepX = 0;
+				stepY = oHeight + ledControl.Spacing;
 
 				_stepValue = (int) (oHeight + spacing + 0.5f);
-				oWidthS = oWidth/ back.InnerRect.Width;
-				oHeightS = (oHeight + spacing) / back.InnerRect.Height;
+				_shapeWidth = oWidth/ back.InnerRect.Width;
+				_shapeHeight = (oHeight + spacing) / back.InnerRect.Height;
 			}
 			int segmentIndex = 0;
 			long mask = 1;
@@ -300,7 +300,7 @@ namespace GALDALOR.Instruments.LED
 				segmentIndex ++;
 				// Prepending the translation moves each following segment by one step along the
 				// orientation.
-				g.TranslateTransform(oax, oay, MatrixOrder.Prepend);
+				g.TranslateTransform(stepX, stepY, MatrixOrder.Prepend);
 			}
 			g.Transform = m;
 			m.Dispose();
@@ -324,7 +324,7 @@ namespace GALDALOR.Instruments.LED
 		#region Fields
 		private bool _active = false;
 		private string _styleID = "Style1";
-		private SegmentCollection _cx = null;
+		private SegmentCollection _segments = null;
 		#endregion
 
 		#region Internal Methods
@@ -349,7 +349,7 @@ namespace GALDALOR.Instruments.LED
 		{
 			base.Initialize (basecontrol, collection);
 			this.Name = "LED";
-			_cx = ((SegmentCollection) collection);
+			_segments = ((SegmentCollection) collection);
 		}
 
 		#endregion
@@ -426,8 +426,8 @@ namespace GALDALOR.Instruments.LED
 			_active = isActive;
 			try
 			{
-				LEDStyle sx = ((LED) _control).Styles[_styleID];
-				sx.OnPaintStyle(g, isActive, oWidth, oHeight);
+				LEDStyle style = ((LED) _control).Styles[_styleID];
+				style.OnPaintStyle(g, isActive, oWidth, oHeight);
 			}
 			catch
 			{
@@ -475,15 +475,15 @@ namespace GALDALOR.Instruments.LED
 					edit.edSvc = edSvc;
 					Segment seg = (Segment) context.Instance;
 					LEDStyleCollection ledStyles = ((LED) (seg.GetBaseControl())).Styles;
-					foreach(LEDStyle led in ledStyles)
-						edit.Items.Add(led.GetName());
+					foreach(LEDStyle style in ledStyles)
+						edit.Items.Add(style.GetName());
 					string s = seg.StyleID;
 					// Starts at the first style and advances per mismatch; a StyleID that is not
 					// found selects nothing.
 					int index = 0;
-					foreach(LEDStyle led in ledStyles)
+					foreach(LEDStyle style in ledStyles)
 					{
-						if (led.GetName() == s) break;
+						if (style.GetName() == s) break;
 						index ++;
 					}
 					edit.SelectedIndex = index < edit.Items.Count ? index : -1;
