@@ -459,9 +459,9 @@ namespace GALDALOR.Instruments.LED
 
 			const string numbers = "0123456789";
 			string s = requestedName;
-			// Trailing digits are stripped before numbering, so "Style1" taken yields "Style2"'s
-			// search starting at "Style1", giving "Style2" if free; "Style" with "Style" taken
-			// yields "Style1".
+			// Trailing digits are stripped before numbering, so with "Style1" taken the search
+			// starts again at "Style1" and gives "Style2" if that is free; with "Style" taken it
+			// gives "Style1".
 			s = s.TrimEnd(numbers.ToCharArray());
 			string uniqueName;
 			int i = 1;
@@ -616,8 +616,8 @@ namespace GALDALOR.Instruments.LED
 		}
 
 		/// <summary>
-		/// This method is called when the <see cref="BaseControlEditorPost"/> is pasting
-		/// an object to test if the selected is could be pasted to the collection.
+		/// This method is called when the <see cref="UIConfigDialog"/> is pasting
+		/// an object to test if the object could be pasted to the collection.
 		/// </summary>
 		/// <param name="pasteobject">object reference to the new object.</param>
 		/// <returns>returns a boolean that specifies if the object can be pasted into

@@ -191,8 +191,8 @@ namespace GALDALOR.Instruments.LED
 		}
 
 		/// <summary>
-		/// This method is called when the <see cref="BaseControlEditorPost"/> is pasting
-		/// an object to test if the selected is could be pasted to the collection.
+		/// This method is called when the <see cref="UIConfigDialog"/> is pasting
+		/// an object to test if the object could be pasted to the collection.
 		/// </summary>
 		/// <param name="pasteobject">object reference to the new object.</param>
 		/// <returns>returns a boolean that specifies if the object can be pasted into
